@@ -20,6 +20,7 @@ public class GatyaCountError : MonoBehaviour
 
         // ビュー更新処理
         RefreshView();
+        ShowPopup();
 
         SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON);
     }

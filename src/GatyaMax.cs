@@ -15,6 +15,7 @@ public class GatyaMax : MonoBehaviour
 
         // ビュー更新処理
         RefreshView();
+        ShowPopup();
     }
 
     /// <summary>
