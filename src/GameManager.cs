@@ -125,10 +125,13 @@ public class GameManager : MonoBehaviour
         {
             // On Android the back key reaches Escape. Only one window closes per press, in this
             // order, so the frontmost popup closes before the window under it.
-            if (GameObject.Find("GatyaDataPopup"))
+            if (GameObject.Find("GatyaDataPopupZoom")){
+                GameObject.Find("GatyaDataPopupZoom").GetComponent<ZoomUpImage>().CloseWindow();
+            }
+            else if (GameObject.Find("GatyaDataPopup"))
             {
                 // ガチャ詳細が開いている時
-                Destroy(GameObject.Find("GatyaDataPopup"));
+                GameObject.Find("GatyaDataPopup").GetComponent<GatyaDataPopup>().Close();
             }
             else if (GameObject.Find("ZukanWindow"))
             {
@@ -156,9 +159,7 @@ public class GameManager : MonoBehaviour
                 // ガチャが開いている時
                 GameObject.Find("GatyaWindow").GetComponent<GatyaWindow>().CloseWindow();
             }
-            else if (GameObject.Find("GatyaDataPopupZoom")){
-                GameObject.Find("GatyaDataPopupZoom").GetComponent<ZoomUpImage>().CloseWindow();
-            }  else if(!GameObject.Find("ExitWindow") && gatyaFlg == false){
+            else if(!GameObject.Find("ExitWindow") && gatyaFlg == false){
                 // The exit prompt appears only when nothing else is open.
                 CreateExitWindow();
 

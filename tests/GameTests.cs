@@ -236,6 +236,10 @@ public class GameTests : IDisposable
         Tap("Canvas CreateGatyaWindow");
         Tap("Canvas CreateZukanWindow");
         Tap("001 CreatePopup");
+        Tap("GatyaImg OnClickZoomUp");
+        Key();
+        Assert.Null(Find("GatyaDataPopupZoom"));
+        Assert.NotNull(Find("GatyaDataPopup"));
         Key();
         Assert.Null(Find("GatyaDataPopup"));
         Assert.NotNull(Find("ZukanWindow"));
@@ -270,6 +274,9 @@ public class GameTests : IDisposable
         Key();
         Assert.NotNull(Find("GatyaWindow"));
         Assert.Null(Find("ExitWindow"));
+        Key();
+        Assert.Null(Find("GatyaDataPopup"));
+        Assert.Contains("MAIN 0.4", Playing);
     }
 
     [Fact]
