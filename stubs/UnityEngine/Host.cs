@@ -131,7 +131,7 @@ namespace UnityEngine
             Call(behaviour, "OnEnable");
         }
 
-        /// <summary>Calls a method without parameters by name, private ones too.</summary>
+        /// <summary>Calls a method by name with these arguments, private ones too; none where it is missing.</summary>
         internal static object Call(object target, string method, params object[] args)
         {
             MethodInfo info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
