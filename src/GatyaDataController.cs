@@ -61,31 +61,31 @@ public class GatyaDataController : MonoBehaviour
     /// </summary>
     public GatyaData.Param GetGatyaResult(int Rarity)
     {
-        int ramdomPramNo;
+        int randomParamNo;
 
         switch (Rarity)
         {
             case RANK.NORMAL:
                 // 乱数を生成
-                ramdomPramNo = Random.Range(0, normalGatyaList.Count);
-                return (GatyaData.Param)normalGatyaList[ramdomPramNo];
+                randomParamNo = Random.Range(0, normalGatyaList.Count);
+                return (GatyaData.Param)normalGatyaList[randomParamNo];
             case RANK.RARE:
                 // 乱数を生成
-                ramdomPramNo = Random.Range(0, rareGatyaList.Count);
-                return (GatyaData.Param)rareGatyaList[ramdomPramNo];
+                randomParamNo = Random.Range(0, rareGatyaList.Count);
+                return (GatyaData.Param)rareGatyaList[randomParamNo];
             case RANK.SUPER_RARE:
                 // 乱数を生成
-                ramdomPramNo = Random.Range(0, superRareGatyaList.Count);
-                return (GatyaData.Param)superRareGatyaList[ramdomPramNo];
+                randomParamNo = Random.Range(0, superRareGatyaList.Count);
+                return (GatyaData.Param)superRareGatyaList[randomParamNo];
             case RANK.ULTRA_RARE:
                 // 乱数を生成
-                ramdomPramNo = Random.Range(0, ultraRareGatyaList.Count);
-                return (GatyaData.Param)ultraRareGatyaList[ramdomPramNo];
+                randomParamNo = Random.Range(0, ultraRareGatyaList.Count);
+                return (GatyaData.Param)ultraRareGatyaList[randomParamNo];
             // Any unknown rarity value draws from the normal list.
             default:
                 // 乱数を生成
-                ramdomPramNo = Random.Range(0, normalGatyaList.Count);
-                return (GatyaData.Param)normalGatyaList[ramdomPramNo];
+                randomParamNo = Random.Range(0, normalGatyaList.Count);
+                return (GatyaData.Param)normalGatyaList[randomParamNo];
         }
     }
 

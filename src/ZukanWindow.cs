@@ -69,28 +69,28 @@ public class ZukanWindow : MonoBehaviour
 		public void CreateNormalData ()
 		{
 				tabBottom.color = tabBottomColors [0];
-				DeleateItem ();
+				DeleteItems ();
 				CreateData (gatyaDataController.normalGatyaList);
 		}
 
 		public void CreateRareData ()
 		{
 				tabBottom.color = tabBottomColors [1];
-				DeleateItem ();
+				DeleteItems ();
 				CreateData (gatyaDataController.rareGatyaList);
 		}
 
 		public void CreateSuperRareData ()
 		{
 				tabBottom.color = tabBottomColors [2];
-				DeleateItem ();
+				DeleteItems ();
 				CreateData (gatyaDataController.superRareGatyaList);
 		}
 
 		public void CreateUltraRareData ()
 		{
 				tabBottom.color = tabBottomColors [3];
-				DeleateItem ();
+				DeleteItems ();
 				CreateData (gatyaDataController.ultraRareGatyaList);
 		}
 
@@ -98,7 +98,7 @@ public class ZukanWindow : MonoBehaviour
 		/// Tiles are found only by the ZukanItem tag, so the tile prefab must carry it. Destroy
 		/// waits until the end of the frame, so old tiles remain briefly while new ones are added.
 		/// </summary>
-		private void DeleateItem ()
+		private void DeleteItems ()
 		{
 				GameObject[] zukanItems = GameObject.FindGameObjectsWithTag ("ZukanItem");
 				foreach (GameObject item in zukanItems) {
