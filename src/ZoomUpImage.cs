@@ -20,7 +20,7 @@ public class ZoomUpImage : MonoBehaviour
 				this.name = "GatyaDataPopupZoom";
 				this.transform.SetParent (GameObject.Find ("GatyaDataPopup").transform, false);
 				popUpBase.transform.localScale = new Vector3 (0, 0, 0);
-				filter.GetComponent<Image> ().color = new Color (1, 1, 1, 0);
+				filter.color = new Color (1, 1, 1, 0);
 		}
 
 		public void SetZoomupImage (string imgName)
@@ -82,7 +82,7 @@ public class ZoomUpImage : MonoBehaviour
 		/// </summary>
 		private void TransparentFilter (float alpha)
 		{
-				filter.GetComponent<Image> ().color = new Color (1, 1, 1, alpha);
+				filter.color = new Color (1, 1, 1, alpha);
 		}
 		
 }

@@ -28,7 +28,7 @@ public class ZukanItemBtn : MonoBehaviour
 		public void CreatePopup ()
 		{
 				SoundManager.Instance.PlaySE (SoundManager.ENUM_SE.POPUP);
-				GameObject wd = (GameObject)Instantiate (popup);
+				GameObject wd = Instantiate (popup);
 				wd.transform.SetParent (GameObject.FindGameObjectWithTag ("Popup").transform, false);
 				// Greyed tiles never get SetItemData, but their Button is disabled, so they never
 				// reach here.

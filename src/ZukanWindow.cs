@@ -113,7 +113,7 @@ public class ZukanWindow : MonoBehaviour
 				scrollbar.GetComponent<Scrollbar> ().value = 1;
 				for (int i = 0; i < list.Count; i++) {
 						GatyaData.Param gatyaData = (GatyaData.Param)list [i];
-						GameObject btn = (GameObject)Instantiate (itemBtn);
+						GameObject btn = Instantiate (itemBtn);
 						btn.transform.SetParent (itemPlace, false);
 						// Pads the number to three digits; for example, No 7 becomes "007".
 						btn.name = gatyaData.No.ToString ("000");
