@@ -81,8 +81,7 @@ public class FileController : MonoBehaviour
         // Malformed Base64 in the stored string throws FormatException, and a disallowed type
         // throws from the binder. Neither is caught.
         var memoryStream = new MemoryStream(Convert.FromBase64String(dataString));
-        var deserializedObject = (T)binaryFormatter.Deserialize(memoryStream);
-        return deserializedObject;
+        return (T)binaryFormatter.Deserialize(memoryStream);
     }
 
     public void save(SaveData data)
@@ -96,15 +95,7 @@ public class FileController : MonoBehaviour
 
     public SaveData load()
     {
-        SaveData data = Load<SaveData>("NekoGatya");
-        if (data != null)
-        {
-            return data;
-        }
-        else
-        {
-            return null;
-        }
+        return Load<SaveData>("NekoGatya");
     }
 
 }

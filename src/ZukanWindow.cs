@@ -35,11 +35,9 @@ public class ZukanWindow : MonoBehaviour
 
 		void Start ()
 		{
-				GameObject admanager = GameObject.Find ("AdManager");
-				admanager.GetComponent<AdmobManager> ().ShowInterstitial ();
+				GameObject.Find ("AdManager").GetComponent<AdmobManager> ().ShowInterstitial ();
 				CreateNormalData ();
-				GameObject gameManager = GameObject.Find ("Canvas");
-				gameManager.GetComponent<GameManager> ().wtap_flg = false;
+				GameObject.Find ("Canvas").GetComponent<GameManager> ().wtap_flg = false;
 		}
 
 		public void OnClickTab (int tabNo)
